@@ -30,7 +30,15 @@ namespace SG4SerialInterface
 			ExposureDone = 2,
 			DownloadingImage = 3,
 			Unknown = 4,
-			NoStatus = 5
+			NoStatus = 5,
+			Exposing = ExposureInProgress,
+			Reading = ReadoutInProgress,
+			Exposed = ExposureDone,
+			Waiting = ExposureDone,
+			Downloading = DownloadingImage,
+			Flushing = Unknown,
+			Idle = NoStatus,
+			Initialized = NoStatus
 		};
 
 		//===========================================================================================================
@@ -386,7 +394,7 @@ namespace SG4SerialInterface
 			{
 				// Stale input is flushed so that the 10-character serial number is read from the
 				// start of the reply.
-				mySerialPort.ReadExisting();
+				mySerialPort.DiscardInBuffer();
 
 				WriteWCheckSum(mySerialPort, "r");
 				do
@@ -1439,6 +1447,15 @@ namespace SG4SerialInterface
 		public SerialPort bwSerialPort;
 		public byte RelayBitmap;
 		public ushort ActivationTime;
+	}
+
+	//===========================================================================================================
+
+	class ReporgramBWParams
+	{
+		public Stream fs;
+		public SerialPort mySP;
+		public Int64 BF2BinaryOffset;
 	}
 
 	#endregion
