@@ -499,6 +499,10 @@ namespace CALRIVIA
         /// </summary>
         private void DrawImage(UInt16 BlackPoint, UInt16 WhitePoint)
         {
+            // Nothing is drawn while there is no frame.
+            if (MaxX == 0)
+                return;
+
             Bitmap NewBitmap = new Bitmap(MaxX, MaxY, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
             Int32[,] TempBitmap = new int[MaxX, MaxY];
 

@@ -1301,6 +1301,11 @@ namespace SG4SerialInterface
 			{
 				ExpStatus = ExposureStatus.Unknown;
 			}
+			// Reports are raised on the synchronization context of the thread that started the
+			// worker. Without one they run on the thread pool and may come after completion:
+			// such a report is stale, and NoStatus stays.
+			if (!bwTakeImage.IsBusy)
+				ExpStatus = ExposureStatus.NoStatus;
 		}
 
 		//===========================================================================================================

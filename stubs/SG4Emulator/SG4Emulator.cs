@@ -26,8 +26,10 @@ public class SG4Emulator
     [DllImport("libc")] static extern int ioctl(int fd, ulong request, ref int value);
     [DllImport("libc")] static extern int symlink(string target, string linkPath);
     [DllImport("libc")] static extern int unlink(string path);
+    [DllImport("libc")] static extern int fcntl(int fd, int cmd, int arg);
+    [DllImport("libc")] static extern int poll(short[] fds, ulong nfds, int timeout);
 
-    const int O_RDWR = 2, O_NOCTTY = 0x100;
+    const int O_RDWR = 2, O_NOCTTY = 0x100, O_NONBLOCK = 0x800, F_SETFL = 4;
     const ulong FIONREAD = 0x541B;
 
     // Arguments after the command letter, by letter.
@@ -51,6 +53,7 @@ public class SG4Emulator
     {
         string link = "COM" + args[0];
         master = posix_openpt(O_RDWR | O_NOCTTY);
+        fcntl(master, F_SETFL, O_NONBLOCK);
         grantpt(master);
         unlockpt(master);
         string slaveName = Marshal.PtrToStringAnsi(ptsname(master));
@@ -73,8 +76,10 @@ public class SG4Emulator
     static void ReadMaster()
     {
         byte[] buf = new byte[4096];
+        short[] pollfd = { (short)master, 0, 1, 0 };    // fd (int), events POLLIN, revents
         while (true)
         {
+            poll(pollfd, 1, 100);
             int n = (int)read(master, buf, (IntPtr)buf.Length);
             if (n <= 0) { Thread.Sleep(10); continue; }
             for (int i = 0; i < n; i++)
@@ -90,15 +95,18 @@ public class SG4Emulator
         return input.TryTake(out b, timeoutMs) ? b : -1;
     }
 
+    // What the program does not take within 2 s is dropped, so a closed port never stalls the
+    // camera.
     static void Send(params byte[] data)
     {
         int done = 0;
-        while (done < data.Length)
+        Stopwatch idle = Stopwatch.StartNew();
+        while (done < data.Length && idle.ElapsedMilliseconds < 2000)
         {
             byte[] rest = new byte[data.Length - done];
             Array.Copy(data, done, rest, 0, rest.Length);
             int n = (int)write(master, rest, (IntPtr)rest.Length);
-            if (n > 0) done += n; else Thread.Sleep(1);
+            if (n > 0) { done += n; idle.Restart(); } else Thread.Sleep(1);
         }
     }
 
