@@ -312,5 +312,25 @@ namespace Tests
                 Assert.False(Get<CheckBox>(next, "checkBoxContinuous").Checked);
             }
         }
+
+        [Fact]
+        public void HelpContentsAndF1StartTheViewerOnTheHelpFile()
+        {
+            string log = Path.GetTempFileName(), viewer = log + ".sh";
+            File.WriteAllText(viewer, "#!/bin/sh\necho \"$1\" >> " + log + "\n");
+            System.Diagnostics.Process.Start("chmod", "+x " + viewer).WaitForExit();
+            Environment.SetEnvironmentVariable("MONO_HELP_VIEWER", viewer);
+
+            Call(main, "menuItemHelpContents_Click", null, EventArgs.Empty);
+            Until(() => File.ReadAllLines(log).Length == 1);
+            Call(main, "ProcessCmdKey", new Message(), Keys.F1);
+            Until(() => File.ReadAllLines(log).Length == 2);
+
+            string[] opened = File.ReadAllLines(log);
+            Assert.Equal(Application.StartupPath + "/LANTATIX_SG-4_Interface_Help.chm", opened[0]);
+            Assert.Equal(opened[0] + "::/main.html", opened[1]);
+            File.Delete(log);
+            File.Delete(viewer);
+        }
     }
 }

@@ -1262,8 +1262,21 @@ namespace CALRIVIA
 
         private void Main_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
+            // Topic id 1 is main.html. The topic is named by its file, as Mono does nothing for
+            // HelpNavigator.TopicId.
             Help.ShowHelp(this, Application.StartupPath + "\\LANTATIX_SG-4_Interface_Help.chm",
-                                                            HelpNavigator.TopicId, "1");
+                                                            "main.html");
+        }
+
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            // Mono sends no WM_HELP for F1, so the key raises HelpRequested here, as Windows does.
+            if (keyData == Keys.F1)
+            {
+                OnHelpRequested(new HelpEventArgs(MousePosition));
+                return true;
+            }
+            return base.ProcessCmdKey(ref msg, keyData);
         }
 
         private void menuItemHelpContents_Click(object sender, EventArgs e)
