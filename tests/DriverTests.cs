@@ -188,14 +188,21 @@ namespace Tests
             file[1536] = 0x03;
             file[1537] = 0x10;
             File.WriteAllBytes(firmware, file);
+            string refused = Path.GetTempFileName();
+            File.WriteAllText(refused, "FileFormat     =\"LANTATIX BF2\"    \r\nProduct        =\"SG-3\"\r\nEnd\r\n");
 
             string version = null, serial = null;
+            bool refusedLeftWindow = false;
             CloseMessageBoxes();
             WhenShown("SetupDialogForm", f =>
             {
                 Get<ComboBox>(f, "comboBoxBaudRates").SelectedItem = "38400";
                 Get<Button>(f, "buttonTest").PerformClick();
                 serial = Get<Label>(f, "labelSN").Text;
+                WhenShown("DialogForm", dialog => ChooseFile(dialog, refused));
+                Get<Button>(f, "cmdReprogram").PerformClick();
+                foreach (Form open in Application.OpenForms)
+                    refusedLeftWindow |= open.GetType().Name == "Reprogram" && open.Visible;
                 WhenShown("DialogForm", dialog => ChooseFile(dialog, firmware));
                 Get<Button>(f, "cmdReprogram").PerformClick();
                 Get<Button>(f, "buttonTest").PerformClick();
@@ -204,6 +211,7 @@ namespace Tests
             });
             camera.SetupDialog();
             Assert.Equal("SG4EMU0001", serial);
+            Assert.False(refusedLeftWindow);
             Assert.Equal("V3.16", version);
             Assert.Equal("38400", profile.GetValue(DriverID, "BaudRate", ""));
 
@@ -215,6 +223,7 @@ namespace Tests
             new Camera().SetupDialog();
             Assert.Equal("45", profile.GetValue(DriverID, "COMPort", ""));
             File.Delete(firmware);
+            File.Delete(refused);
         }
 
         static void CloseMessageBoxes()

@@ -813,6 +813,7 @@ namespace SG4SerialInterface
 			if (myString != "FileFormat     =\"LANTATIX BF2\"    ")
 			{
 				MessageBox.Show(owner, "Invalid file format.", "SG-4 Reprogram Firmware", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				myReprogram.Hide();
 				return;
 			}
 
@@ -827,6 +828,7 @@ namespace SG4SerialInterface
 					if (myString.Substring(16, 6) != "\"SG-4\"")
 					{
 						MessageBox.Show(owner, "BF2 file not for the SG-4.", "SG-4 Reprogram Firmware", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						myReprogram.Hide();
 						return;
 					}
 				}
@@ -881,6 +883,7 @@ namespace SG4SerialInterface
 				if (xx != '#')
 				{
 					MessageBox.Show(owner, "Unexpected character " + xx);
+					myReprogram.Hide();
 					return;
 				}
 
