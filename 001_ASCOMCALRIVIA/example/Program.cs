@@ -1,9 +1,10 @@
 // The host's part: a short ASCOM client that loads the SG-4 camera driver as an astronomy
 // program would. It registers the driver (as COM registration would), opens its setup dialog when
-// asked, connects, takes one exposure and prints the image, pulse-guides once and disconnects.
+// asked, connects, takes one exposure and prints the image (or aborts it), pulse-guides once and
+// disconnects.
 //
 // Example.exe [setup] [bin N] [frame X Y WIDTH HEIGHT] [duration SECONDS] [dark]
-//             [guide north|south|east|west MS] [unregister]
+//             [abort MS] [guide north|south|east|west MS] [unregister]
 using System;
 using System.Diagnostics;
 using System.Threading;
@@ -46,30 +47,45 @@ static class Example
 
             double duration = Convert.ToDouble(Arg("duration", 1, "0.5"), System.Globalization.CultureInfo.InvariantCulture);
             camera.StartExposure(duration, Array.IndexOf(args, "dark") < 0);
+            int abort = Convert.ToInt32(Arg("abort", 1, "-1"));
+            Stopwatch exposure = Stopwatch.StartNew();
             CameraStates state = CameraStates.cameraError;
-            while (!camera.ImageReady)
+            while (!camera.ImageReady && (abort < 0 || exposure.ElapsedMilliseconds < abort))
             {
                 if (camera.CameraState != state)
                     Console.WriteLine("CameraState: " + (state = camera.CameraState));
                 Application.DoEvents();
                 Thread.Sleep(20);
             }
-            Console.WriteLine("CameraState: " + camera.CameraState);
-
-            int[,] image = (int[,])camera.ImageArray;
-            int width = image.GetLength(0), height = image.GetLength(1);
-            int min = int.MaxValue, max = 0, maxX = 0, maxY = 0;
-            double sum = 0;
-            for (int y = 0; y < height; y++)
-                for (int x = 0; x < width; x++)
+            if (!camera.ImageReady)
+            {
+                camera.AbortExposure();
+                while (camera.CameraState != CameraStates.cameraIdle)
                 {
-                    int v = image[x, y];
-                    min = Math.Min(min, v);
-                    sum += v;
-                    if (v > max) { max = v; maxX = x; maxY = y; }
+                    Application.DoEvents();
+                    Thread.Sleep(20);
                 }
-            Console.WriteLine("Image {0} x {1}, exposure {2} s started {3}", width, height, camera.LastExposureDuration, camera.LastExposureStartTime);
-            Console.WriteLine("min {0}, max {1} at {2},{3}, mean {4:F1}", min, max, maxX, maxY, sum / (width * height));
+                Console.WriteLine("Aborted after {0} ms, CameraState: {1}", abort, camera.CameraState);
+            }
+            else
+            {
+                Console.WriteLine("CameraState: " + camera.CameraState);
+
+                int[,] image = (int[,])camera.ImageArray;
+                int width = image.GetLength(0), height = image.GetLength(1);
+                int min = int.MaxValue, max = 0, maxX = 0, maxY = 0;
+                double sum = 0;
+                for (int y = 0; y < height; y++)
+                    for (int x = 0; x < width; x++)
+                    {
+                        int v = image[x, y];
+                        min = Math.Min(min, v);
+                        sum += v;
+                        if (v > max) { max = v; maxX = x; maxY = y; }
+                    }
+                Console.WriteLine("Image {0} x {1}, exposure {2} s started {3}", width, height, camera.LastExposureDuration, camera.LastExposureStartTime);
+                Console.WriteLine("min {0}, max {1} at {2},{3}, mean {4:F1}", min, max, maxX, maxY, sum / (width * height));
+            }
 
             if (Array.IndexOf(args, "guide") >= 0)
             {
@@ -90,6 +106,11 @@ static class Example
         catch (DriverException e)
         {
             Console.WriteLine("DriverException 0x{0:X8}: {1}", e.Number, e.Message);
+            camera.Connected = false;
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine("{0}: {1}", e.GetType().Name, e.Message);
             camera.Connected = false;
         }
 
