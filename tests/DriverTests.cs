@@ -215,13 +215,18 @@ namespace Tests
             Assert.Equal("V3.16", version);
             Assert.Equal("38400", profile.GetValue(DriverID, "BaudRate", ""));
 
+            // Reprogramming where no camera comes up leaves the file free.
+            CloseMessageBoxes();
             WhenShown("SetupDialogForm", f =>
             {
                 Get<TextBox>(f, "textCOMPort").Text = "99";
+                WhenShown("DialogForm", dialog => ChooseFile(dialog, firmware));
+                Get<Button>(f, "cmdReprogram").PerformClick();
                 Get<Button>(f, "cmdCancel").PerformClick();
             });
             new Camera().SetupDialog();
             Assert.Equal("45", profile.GetValue(DriverID, "COMPort", ""));
+            File.Open(firmware, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
             File.Delete(firmware);
             File.Delete(refused);
         }
@@ -234,7 +239,9 @@ namespace Tests
                 foreach (Form f in Application.OpenForms)
                     if (f.GetType().Name == "MessageBoxForm")
                     {
-                        f.Close();
+                        foreach (Control c in Descendants(f))
+                            if (c is Button && c.Text == "OK")
+                                ((Button)c).PerformClick();
                         return;
                     }
                 if (Application.OpenForms.Count == 0)

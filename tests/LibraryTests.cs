@@ -159,6 +159,27 @@ namespace Tests
         }
     }
 
+    public class LossyCameraOnPort46 : StandIn { public LossyCameraOnPort46() : base(46, "3") { } }
+
+    public class LossyLineTests : IClassFixture<LossyCameraOnPort46>
+    {
+        [Fact]
+        public void BlockWhoseXorIsLostIsStoredInItsPlace()
+        {
+            SG4SerialCommunication sc = new SG4SerialCommunication();
+            Assert.True(sc.OpenCommunication(46, 115200));
+            sc.TakeImage(1000, 0, 1);
+            Stopwatch sw = Stopwatch.StartNew();
+            while (sc.ExposureState != SG4SerialCommunication.ExposureStatus.NoStatus && sw.ElapsedMilliseconds < 20000)
+                Thread.Sleep(20);
+            Assert.True(sc.ImageReady);
+            for (int y = 0; y < 480; y++)
+                for (int x = 0; x < 640; x += 5)
+                    Assert.Equal(SG4Emulator.Pixel(x, y, 0.1, 1), sc.PixelData[(y * 640 + x) * 2] + (sc.PixelData[(y * 640 + x) * 2 + 1] << 8));
+            sc.CloseCommunication();
+        }
+    }
+
     public class CameraOnPort42 : StandIn { public CameraOnPort42() : base(42) { } }
 
     public class ReprogramTests : IClassFixture<CameraOnPort42>

@@ -15,11 +15,11 @@ namespace Tests
         public readonly byte Port;
         readonly Process emulator;
 
-        public StandIn(byte port)
+        public StandIn(byte port, string options = "")
         {
             Port = port;
             string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SG4Emulator.exe");
-            emulator = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port)
+            emulator = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port + " " + options)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

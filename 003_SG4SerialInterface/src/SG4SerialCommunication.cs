@@ -583,8 +583,9 @@ namespace SG4SerialInterface
 			catch
 			{
 				mySerialPort.ReadTimeout = oldTimeout;
+				mySerialPort.BaudRate = OldBaudRate;
 				// The 20 s waits give the camera time to fall back to its previous rate after a
-				// failed test.
+				// failed test, and the port goes back to that rate with it.
 				Thread.Sleep(20000);
 				return false;
 			}
@@ -594,6 +595,7 @@ namespace SG4SerialInterface
 			if (!xx.Equals("TestOk"))
 			{
 				mySerialPort.ReadTimeout = oldTimeout;
+				mySerialPort.BaudRate = OldBaudRate;
 				Thread.Sleep(20000);
 				return false;
 			}
@@ -813,6 +815,7 @@ namespace SG4SerialInterface
 			if (myString != "FileFormat     =\"LANTATIX BF2\"    ")
 			{
 				MessageBox.Show(owner, "Invalid file format.", "SG-4 Reprogram Firmware", MessageBoxButtons.OK, MessageBoxIcon.Error);
+				myStream.Close();
 				myReprogram.Hide();
 				return;
 			}
@@ -828,6 +831,7 @@ namespace SG4SerialInterface
 					if (myString.Substring(16, 6) != "\"SG-4\"")
 					{
 						MessageBox.Show(owner, "BF2 file not for the SG-4.", "SG-4 Reprogram Firmware", MessageBoxButtons.OK, MessageBoxIcon.Error);
+						myStream.Close();
 						myReprogram.Hide();
 						return;
 					}
@@ -883,6 +887,8 @@ namespace SG4SerialInterface
 				if (xx != '#')
 				{
 					MessageBox.Show(owner, "Unexpected character " + xx);
+					myComPort.Close();
+					myStream.Close();
 					myReprogram.Hide();
 					return;
 				}
@@ -920,6 +926,8 @@ namespace SG4SerialInterface
 			{
 				MessageBox.Show(owner, "Cannot talk to camera.  Please check your serial port setup.",
 									"SG-4 Reprogram Firmware", MessageBoxButtons.OK);
+				myComPort.Close();
+				myStream.Close();
 				myReprogram.Hide();
 				return;
 			}
@@ -1194,6 +1202,7 @@ namespace SG4SerialInterface
 					catch
 					{
 						DidTimeout = true;
+						HereWeAre -= BytesSoFar;
 					}
 				}
 				else if (myBWParams.bwSerialPort.IsOpen == true)
@@ -1336,9 +1345,9 @@ namespace SG4SerialInterface
 			byte[] mybytes = new byte[] { (byte)'G', myGuideParams.RelayBitmap, (byte)((myGuideParams.ActivationTime >> 8) & 0xFF), (byte)(myGuideParams.ActivationTime & 0xFF) };
 
 			int OrigTimeout = myGuideParams.bwSerialPort.ReadTimeout;
-			// The reply comes only after the relay pulse ends, so the timeout is twice the
-			// activation time. An activation time of 0 sets the timeout to 0 ms.
-			myGuideParams.bwSerialPort.ReadTimeout = myGuideParams.ActivationTime * 2;
+			// The reply comes only after the relay pulse ends, so the timeout is the normal one
+			// plus twice the activation time.
+			myGuideParams.bwSerialPort.ReadTimeout = OrigTimeout + myGuideParams.ActivationTime * 2;
 
 			WriteWCheckSum(myGuideParams.bwSerialPort, mybytes, 4);
 

@@ -1,8 +1,9 @@
 // Stand-in, not product code: an emulator of the LANTATIX SG-4 autoguider camera (a device) on a
 // pseudo-terminal, so that the library, the program and the driver run without the hardware.
-// Usage: mono SG4Emulator.exe N   links COMN in the working directory to the pty, so a program in
-// that directory whose port setting is N reaches it (run the program with stubs' ptyshim.so in
-// LD_PRELOAD). It speaks the protocol as SG4SerialCommunication.cs does; its images are computed
+// Usage: mono SG4Emulator.exe N [K]   links COMN in the working directory to the pty, so a program
+// in that directory whose port setting is N reaches it (run the program with stubs' ptyshim.so in
+// LD_PRELOAD). With K, the XOR byte after the K-th image block it sends (from 0) is lost on the
+// line, once. It speaks the protocol as SG4SerialCommunication.cs does; its images are computed
 // from the exposure it was told to take.
 using System;
 using System.Collections.Concurrent;
@@ -46,12 +47,15 @@ public class SG4Emulator
     static int speed = 4, guidePort;
     static int subX = 4, subY = 4, subSize = 31;
     static double lastSeconds;
+    static int loseXor = -1;
 
     static readonly int[,] Stars = { { 160, 120, 3000 }, { 420, 300, 8000 }, { 520, 90, 1500 }, { 300, 400, 5000 }, { 330, 250, 12000 } };
 
     static void Main(string[] args)
     {
         string link = "COM" + args[0];
+        if (args.Length > 1)
+            loseXor = int.Parse(args[1]);
         master = posix_openpt(O_RDWR | O_NOCTTY);
         fcntl(master, F_SETFL, O_NONBLOCK);
         grantpt(master);
@@ -286,6 +290,8 @@ public class SG4Emulator
             Array.Copy(image, at, chunk, 0, chunk.Length - 1);
             for (int i = 0; i < chunk.Length - 1; i++)
                 chunk[chunk.Length - 1] ^= chunk[i];
+            if (loseXor-- == 0)
+                Array.Resize(ref chunk, chunk.Length - 1);
             Send(chunk);
             int answer = Next(10000);
             if (answer == 'K') at += chunk.Length - 1;
