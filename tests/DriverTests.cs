@@ -249,26 +249,5 @@ namespace Tests
             };
             timer.Start();
         }
-
-        // Types the file's path into Mono's file dialog and opens it.
-        static void ChooseFile(Form dialog, string path)
-        {
-            foreach (Control c in Descendants(dialog))
-                if (c is ComboBox && ((ComboBox)c).DropDownStyle != ComboBoxStyle.DropDownList)
-                    c.Text = path;
-            foreach (Control c in Descendants(dialog))
-                if (c is Button && c.Text.Replace("&", "") == "Open")
-                    ((Button)c).PerformClick();
-        }
-
-        static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
-        {
-            foreach (Control c in parent.Controls)
-            {
-                yield return c;
-                foreach (Control d in Descendants(c))
-                    yield return d;
-            }
-        }
     }
 }

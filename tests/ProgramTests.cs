@@ -223,6 +223,13 @@ namespace Tests
             Assert.Equal(0, header.IndexOf("END     ") % 80);
             int at = 2880 + (300 * 640 + 420) * 2;
             Assert.Equal(Pixel(420, 300), (short)((fits[at] << 8) + fits[at + 1]) + 32768);
+
+            // Saved from the menu, the header has the frame's exposure time, not the box's new one.
+            main.textExposureTime.Text = "2.5000";
+            WhenShown("DialogForm", dialog => ChooseFile(dialog, file + ".fit"));
+            Call(main, "menuItemSaveAsFITS_Click", null, EventArgs.Empty);
+            Assert.Contains("EXPTIME =               0.1000", Encoding.ASCII.GetString(File.ReadAllBytes(file + ".fit"), 0, 2880));
+            File.Delete(file + ".fit");
         }
 
         [Fact]

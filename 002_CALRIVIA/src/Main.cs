@@ -1131,13 +1131,12 @@ namespace CALRIVIA
                 String FITSFilename = saveFileDialog.FileName;
                 // The white point written to the FITS header is background plus range from the
                 // text boxes. MaxX, MaxY and LastBinning are values from the last download.
-                FITS.SaveFITSImage(FITSFilename, MaxX, MaxY, Convert.ToDouble(textExposureTime.Text),
+                FITS.SaveFITSImage(FITSFilename, MaxX, MaxY, LastExposureTime / 10000.0,
                             LastBinning, LastSubFrameStart.X, LastSubFrameStart.Y,
                             Convert.ToInt32(textBoxBackground.Text), Convert.ToInt32(textBoxRange.Text) + Convert.ToInt32(textBoxBackground.Text),
                             PixelData);
-                // This stores the full file path as the next initial directory, and the dialog
-                // opens in that file's folder.
-                saveFileDialog.InitialDirectory = saveFileDialog.FileName;
+                // The saved file's folder is the next initial directory, so the dialog opens there.
+                saveFileDialog.InitialDirectory = Path.GetDirectoryName(saveFileDialog.FileName);
             }
         }
 
@@ -1161,7 +1160,7 @@ namespace CALRIVIA
             if (result == DialogResult.OK)
             {
                 this.pictureBoxCurrentImage.Image.Save(saveFileDialog.FileName, System.Drawing.Imaging.ImageFormat.Jpeg);
-                saveFileDialog.InitialDirectory = saveFileDialog.FileName;
+                saveFileDialog.InitialDirectory = Path.GetDirectoryName(saveFileDialog.FileName);
             }
         }
 
