@@ -8,9 +8,9 @@ using ASCOM.Interface;
 namespace ASCOM.CALRIVIA
 {
     /// <summary>
-    /// COM-visible ASCOM camera driver. Port, speed and the connected flag are static, so every
-    /// instance shares them and each constructor re-reads port and speed from the Profile store.
-    /// The serial link object and all frame settings belong to each instance.
+    /// COM-visible ASCOM camera driver. Port and speed are static, so every instance shares them
+    /// and each constructor re-reads them from the Profile store. The connected flag, the serial
+    /// link object and all frame settings belong to each instance.
     /// </summary>
     [Guid("09615ec2-f8c3-426d-9c6d-38c941b9d11a")]
     [ClassInterface(ClassInterfaceType.None)]
@@ -22,7 +22,7 @@ namespace ASCOM.CALRIVIA
 
         private static byte COMPort = 1;
         private static int BaudRate = 9600;
-        private static bool myConnected = false;
+        private bool myConnected = false;
         private short myBinX;
         private short myBinY;
         private int myNumX;
