@@ -34,7 +34,8 @@ namespace Tests
             camera.Connected = false;
         }
 
-        // Waits as a client does, and gives the states the camera went through.
+        // Waits as a client does, and gives the states the camera went through. The stand-in sends
+        // a frame in a few ms, so the states are read without a pause.
         string Expose(double seconds, bool light)
         {
             camera.StartExposure(seconds, light);
@@ -45,7 +46,7 @@ namespace Tests
                 if (!states.EndsWith(state + " "))
                     states += state + " ";
                 return camera.ImageReady;
-            });
+            }, 15000, 0);
             return states + camera.CameraState;
         }
 

@@ -24,7 +24,7 @@ namespace Tests
             return type.GetMethod(name, Any).Invoke(target is Type ? null : target, args);
         }
 
-        public static void Until(Func<bool> done, int timeoutMs = 15000)
+        public static void Until(Func<bool> done, int timeoutMs = 15000, int pollMs = 10)
         {
             Stopwatch sw = Stopwatch.StartNew();
             while (!done())
@@ -32,7 +32,7 @@ namespace Tests
                 if (sw.ElapsedMilliseconds > timeoutMs)
                     throw new TimeoutException();
                 Application.DoEvents();
-                Thread.Sleep(10);
+                Thread.Sleep(pollMs);
             }
         }
 
