@@ -11,14 +11,17 @@ using Xunit;
 namespace Tests
 {
     public class CameraOnPort41 : StandIn { public CameraOnPort41() : base(41) { } }
+    public class LossyCameraOnPort46 : StandIn { public LossyCameraOnPort46() : base(46, "3") { } }
 
-    public class LibraryTests : IClassFixture<CameraOnPort41>, IDisposable
+    public class LibraryTests : IClassFixture<CameraOnPort41>, IClassFixture<LossyCameraOnPort46>, IDisposable
     {
         readonly SG4SerialCommunication sc = new SG4SerialCommunication();
+        readonly byte lossyPort;
 
-        public LibraryTests(CameraOnPort41 camera)
+        public LibraryTests(CameraOnPort41 camera, LossyCameraOnPort46 lossy)
         {
             Assert.True(sc.OpenCommunication(camera.Port, 115200));
+            lossyPort = lossy.Port;
         }
 
         public void Dispose()
@@ -85,6 +88,17 @@ namespace Tests
                 for (int x = 0; x < 640; x += 3)
                     Assert.Equal(SG4Emulator.Pixel(x, y, 0.2, 1), PixelAt(x, y));
             Assert.Equal(SG4Emulator.Pixel(420, 300, 0.2, 1), PixelAt(420, 300));
+        }
+
+        [Fact]
+        public void BlockWhoseXorIsLostIsStoredInItsPlace()
+        {
+            sc.CloseCommunication();
+            Assert.True(sc.OpenCommunication(lossyPort, 115200));
+            Expose(1000, 0, 1);
+            for (int y = 0; y < 480; y++)
+                for (int x = 0; x < 640; x += 5)
+                    Assert.Equal(SG4Emulator.Pixel(x, y, 0.1, 1), PixelAt(x, y));
         }
 
         [Fact]
@@ -156,27 +170,6 @@ namespace Tests
             Assert.True(sc.EnableGuidePort(3));
             sc.CloseCommunication();
             Assert.False(sc.EnableHeater(false));
-        }
-    }
-
-    public class LossyCameraOnPort46 : StandIn { public LossyCameraOnPort46() : base(46, "3") { } }
-
-    public class LossyLineTests : IClassFixture<LossyCameraOnPort46>
-    {
-        [Fact]
-        public void BlockWhoseXorIsLostIsStoredInItsPlace()
-        {
-            SG4SerialCommunication sc = new SG4SerialCommunication();
-            Assert.True(sc.OpenCommunication(46, 115200));
-            sc.TakeImage(1000, 0, 1);
-            Stopwatch sw = Stopwatch.StartNew();
-            while (sc.ExposureState != SG4SerialCommunication.ExposureStatus.NoStatus && sw.ElapsedMilliseconds < 20000)
-                Thread.Sleep(20);
-            Assert.True(sc.ImageReady);
-            for (int y = 0; y < 480; y++)
-                for (int x = 0; x < 640; x += 5)
-                    Assert.Equal(SG4Emulator.Pixel(x, y, 0.1, 1), sc.PixelData[(y * 640 + x) * 2] + (sc.PixelData[(y * 640 + x) * 2 + 1] << 8));
-            sc.CloseCommunication();
         }
     }
 
