@@ -193,7 +193,7 @@ namespace Tests
             file[1546] = 0x02;
             file[1547] = 0x05;
             Assembly library = typeof(SG4SerialCommunication).Assembly;
-            object args = Activator.CreateInstance(library.GetType("SG4SerialInterface.ReporgramBWParams"), true);
+            object args = Activator.CreateInstance(library.GetType("SG4SerialInterface.ReprogramBWParams"), true);
             args.GetType().GetField("fs").SetValue(args, new MemoryStream(file));
             args.GetType().GetField("mySP").SetValue(args, port);
             args.GetType().GetField("BF2BinaryOffset").SetValue(args, 10L);

@@ -10,7 +10,7 @@ namespace SG4SerialInterface
 	/// </summary>
 	partial class Reprogram : Form
 	{
-		ReporgramBWParams myParams;
+		ReprogramBWParams myParams;
 
 		public Reprogram()
 		{
@@ -21,7 +21,7 @@ namespace SG4SerialInterface
 
 		void bwReprogramFirmware_DoWork(object sender, DoWorkEventArgs e)
 		{
-			myParams = (ReporgramBWParams)e.Argument;
+			myParams = (ReprogramBWParams)e.Argument;
 
 			// The image runs from 1536 bytes past the declared offset to the end of the file. It is
 			// sent in blocks, each as its length (16-bit big-endian), its bytes and their XOR. The
@@ -54,7 +54,7 @@ namespace SG4SerialInterface
 						throw new IOException("The bootloader refused a block.");
 					myParams.mySP.Write(Frame, 0, Frame.Length);
 				}
-				while (myParams.mySP.ReadByte() != (int)'K');
+				while (myParams.mySP.ReadByte() != 'K');
 
 				Sent += Len;
 				if (Total > 0)

@@ -57,7 +57,6 @@ namespace SG4SerialInterface
 
 			bwGuide = new BackgroundWorker();
 			bwGuide.WorkerReportsProgress = false;
-			bwGuide.WorkerReportsProgress = false;
 			bwGuide.DoWork += new DoWorkEventHandler(bwGuide_DoWork);
 			bwGuide.RunWorkerCompleted += new RunWorkerCompletedEventHandler(bwGuide_RunWorkerCompleted);
 
@@ -232,7 +231,7 @@ namespace SG4SerialInterface
 		{
 			get
 			{
-				ushort z;
+				ushort VNum;
 
 				WriteWCheckSum(mySerialPort, "V");
 				do
@@ -242,9 +241,9 @@ namespace SG4SerialInterface
 
 				// The version is a 16-bit big-endian value. Its top bit marks a test build, shown
 				// with a T prefix.
-				z = (ushort)((mySerialPort.ReadByte() << 8) + mySerialPort.ReadByte());
+				VNum = (ushort)((mySerialPort.ReadByte() << 8) + mySerialPort.ReadByte());
 
-				return VersionNumberString(z);
+				return VersionNumberString(VNum);
 			}
 		}
 
@@ -270,13 +269,13 @@ namespace SG4SerialInterface
 				// Value is sent as thousandths in 16 bits, big-endian, rounded. Example: 0.25
 				// becomes 250, sent as 0x00 0xFA.
 				ushort i = (ushort)(value * 1000 + 0.5f);
-				byte[] j = new byte[3];
+				byte[] mybytes = new byte[3];
 
-				j[0] = (byte)'N';
-				j[1] = (byte)(i >> 8);
-				j[2] = (byte)i;
+				mybytes[0] = (byte)'N';
+				mybytes[1] = (byte)(i >> 8);
+				mybytes[2] = (byte)i;
 
-				WriteWCheckSum(mySerialPort, j, 3);
+				WriteWCheckSum(mySerialPort, mybytes, 3);
 				mySerialPort.ReadByte();
 			}
 		}
@@ -301,13 +300,13 @@ namespace SG4SerialInterface
 			set
 			{
 				ushort i = (ushort)(value * 1000 + 0.5f);
-				byte[] j = new byte[3];
+				byte[] mybytes = new byte[3];
 
-				j[0] = (byte)'M';
-				j[1] = (byte)(i >> 8);
-				j[2] = (byte)i;
+				mybytes[0] = (byte)'M';
+				mybytes[1] = (byte)(i >> 8);
+				mybytes[2] = (byte)i;
 
-				WriteWCheckSum(mySerialPort, j, 3);
+				WriteWCheckSum(mySerialPort, mybytes, 3);
 				mySerialPort.ReadByte();
 			}
 		}
@@ -338,12 +337,12 @@ namespace SG4SerialInterface
 
 				// Clamped to 0..1 and scaled to a byte. Example: 0.5 becomes 128.
 				byte i = (byte)(value * 255 + 0.5f);
-				byte[] j = new byte[2];
+				byte[] mybytes = new byte[2];
 
-				j[0] = (byte)'Z';
-				j[1] = i;
+				mybytes[0] = (byte)'Z';
+				mybytes[1] = i;
 
-				WriteWCheckSum(mySerialPort, j, 2);
+				WriteWCheckSum(mySerialPort, mybytes, 2);
 				mySerialPort.ReadByte();
 			}
 		}
@@ -373,12 +372,12 @@ namespace SG4SerialInterface
 					value = 1;
 
 				byte i = (byte)(value * 255 + 0.5f);
-				byte[] j = new byte[2];
+				byte[] mybytes = new byte[2];
 
-				j[0] = (byte)'Y';
-				j[1] = i;
+				mybytes[0] = (byte)'Y';
+				mybytes[1] = i;
 
-				WriteWCheckSum(mySerialPort, j, 2);
+				WriteWCheckSum(mySerialPort, mybytes, 2);
 				mySerialPort.ReadByte();
 			}
 		}
@@ -406,9 +405,9 @@ namespace SG4SerialInterface
 				{
 				}
 				while (mySerialPort.BytesToRead < 10);
-				string z = mySerialPort.ReadExisting();
+				string Reply = mySerialPort.ReadExisting();
 
-				return z.Substring(0, 10);
+				return Reply.Substring(0, 10);
 			}
 		}
 
@@ -455,7 +454,7 @@ namespace SG4SerialInterface
 			try
 			{
 				// The camera must answer the "E" command with 'O' to count as present.
-				if (mySerialPort.ReadByte() != (int)'O')
+				if (mySerialPort.ReadByte() != 'O')
 				{
 					mySerialPort.Close();
 					return false;
@@ -499,35 +498,35 @@ namespace SG4SerialInterface
 		/// <returns></returns>
 		public bool ChangeBaudRate(int NewBaudRate)
 		{
-			string i;
+			string Command;
 			int oldTimeout;
 			int OldBaudRate;
 			char[] myChars;
-			int j;
-			string xx;
+			int CharsRead;
+			string Reply;
 
 			switch (NewBaudRate)
 			{
 				case 9600:
-					i = "B0";
+					Command = "B0";
 					break;
 				case 19200:
-					i = "B1";
+					Command = "B1";
 					break;
 				case 38400:
-					i = "B2";
+					Command = "B2";
 					break;
 				case 57600:
-					i = "B3";
+					Command = "B3";
 					break;
 				case 115200:
-					i = "B4";
+					Command = "B4";
 					break;
 				case 230400:
-					i = "B5";
+					Command = "B5";
 					break;
 				case 460800:
-					i = "B6";
+					Command = "B6";
 					break;
 				default:
 					return false;
@@ -535,7 +534,7 @@ namespace SG4SerialInterface
 
 			// The camera switches rate after this command, so the port is reopened at the new rate
 			// before anything else is sent.
-			WriteWCheckSum(mySerialPort, i);
+			WriteWCheckSum(mySerialPort, Command);
 
 			mySerialPort.Close();
 
@@ -572,13 +571,13 @@ namespace SG4SerialInterface
 			mySerialPort.Write("Test");
 
 			myChars = new char[6];
-			j = 0;
+			CharsRead = 0;
 
 			try
 			{
 				do
-					j += mySerialPort.Read(myChars, j, 6 - j);
-				while (j != 6);
+					CharsRead += mySerialPort.Read(myChars, CharsRead, 6 - CharsRead);
+				while (CharsRead != 6);
 			}
 			catch
 			{
@@ -590,9 +589,9 @@ namespace SG4SerialInterface
 				return false;
 			}
 
-			xx = new string(myChars);
+			Reply = new string(myChars);
 
-			if (!xx.Equals("TestOk"))
+			if (!Reply.Equals("TestOk"))
 			{
 				mySerialPort.ReadTimeout = oldTimeout;
 				mySerialPort.BaudRate = OldBaudRate;
@@ -876,17 +875,17 @@ namespace SG4SerialInterface
 				}
 			}
 			ushort ThisVersionNumber;
-			char xx;
-			ReporgramBWParams myReprogramBWParams;
+			char BootChar;
+			ReprogramBWParams myReprogramBWParams;
 			try
 			{
 				myComPort.Open();
 				// The bootloader announces itself with '#' at 9600 baud. Sending "5" asks it for
 				// the programmed version.
-				xx = (char)myComPort.ReadByte();
-				if (xx != '#')
+				BootChar = (char)myComPort.ReadByte();
+				if (BootChar != '#')
 				{
-					MessageBox.Show(owner, "Unexpected character " + xx);
+					MessageBox.Show(owner, "Unexpected character " + BootChar);
 					myComPort.Close();
 					myStream.Close();
 					myReprogram.Hide();
@@ -936,12 +935,12 @@ namespace SG4SerialInterface
 			// firmware as it is.
 			myComPort.Write("Y");		//Tell the bootloader that we want to start the reprogramming process
 
-			myReprogramBWParams = new ReporgramBWParams();
+			myReprogramBWParams = new ReprogramBWParams();
 			myReprogramBWParams.fs = myStream;
 			myReprogramBWParams.mySP = myComPort;
 			myReprogramBWParams.BF2BinaryOffset = BinaryOffset;
 
-			myReprogram.bwReprogramFirmware.RunWorkerAsync((object)myReprogramBWParams);
+			myReprogram.bwReprogramFirmware.RunWorkerAsync(myReprogramBWParams);
 
 			// Pumping messages here keeps the progress form responsive while this call blocks
 			// until the worker finishes.
@@ -1274,13 +1273,13 @@ namespace SG4SerialInterface
 
 		//===========================================================================================================
 
-		ExposureStatus GetExposureStatus(SerialPort thisSerialPort, ref byte RecivedByte)
+		ExposureStatus GetExposureStatus(SerialPort thisSerialPort, ref byte ReceivedByte)
 		{
-			byte[] xx = new byte[1];
+			byte[] StatusBuffer = new byte[1];
 			int BytesRead = 0;
 			try
 			{
-				BytesRead = thisSerialPort.Read(xx, 0, 1);
+				BytesRead = thisSerialPort.Read(StatusBuffer, 0, 1);
 			}
 			catch { }
 
@@ -1289,13 +1288,13 @@ namespace SG4SerialInterface
 				return ExposureStatus.NoStatus;
 			}
 
-			RecivedByte = xx[0];
+			ReceivedByte = StatusBuffer[0];
 
-			if (xx[0] == (byte)'E')
+			if (StatusBuffer[0] == (byte)'E')
 				return ExposureStatus.ExposureInProgress;
-			else if (xx[0] == (byte)'R')
+			else if (StatusBuffer[0] == (byte)'R')
 				return ExposureStatus.ReadoutInProgress;
-			else if (xx[0] == (byte)'D')
+			else if (StatusBuffer[0] == (byte)'D')
 				return ExposureStatus.ExposureDone;
 			return ExposureStatus.Unknown;
 		}
@@ -1380,12 +1379,12 @@ namespace SG4SerialInterface
 			// Each char is cast straight to a byte, so only characters below 256 reach the camera
 			// unchanged.
 			char[] myChars = WriteData.ToCharArray();
-			byte[] xxx = new byte[WriteData.Length];
+			byte[] mybytes = new byte[WriteData.Length];
 
 			for (int i = 0; i < WriteData.Length; i++)
-				xxx[i] = (byte)myChars[i];
+				mybytes[i] = (byte)myChars[i];
 
-			return WriteWCheckSum(thisSerialPort, xxx, WriteData.Length);
+			return WriteWCheckSum(thisSerialPort, mybytes, WriteData.Length);
 		}
 
 		//===========================================================================================================
@@ -1394,15 +1393,15 @@ namespace SG4SerialInterface
 		{
 			// The trailing checksum is the running XOR of each byte's complement, masked to 7
 			// bits. Example: "E" (0x45) gives ~0x45 = 0xBA, and 0xBA & 0x7F = 0x3A.
-			byte[] myByte = new byte[1];
+			byte[] CheckSum = new byte[1];
 			int count;
-			int MemByte;
-			myByte[0] = 0;
+			int EchoByte;
+			CheckSum[0] = 0;
 
 			for (count = 0; count < Count; count++)
 			{
-				myByte[0] = (byte)(myByte[0] ^ ~WriteData[count]);
-				myByte[0] = (byte)(myByte[0] & 0x7F);
+				CheckSum[0] = (byte)(CheckSum[0] ^ ~WriteData[count]);
+				CheckSum[0] = (byte)(CheckSum[0] & 0x7F);
 			}
 
 			count = 0;
@@ -1415,7 +1414,7 @@ namespace SG4SerialInterface
 				try
 				{
 					thisSerialPort.Write(WriteData, 0, Count);
-					thisSerialPort.Write(myByte, 0, 1);
+					thisSerialPort.Write(CheckSum, 0, 1);
 				}
 				catch
 				{
@@ -1424,7 +1423,7 @@ namespace SG4SerialInterface
 				}
 				try
 				{
-					MemByte = thisSerialPort.ReadByte();
+					EchoByte = thisSerialPort.ReadByte();
 				}
 				catch
 				{
@@ -1433,11 +1432,11 @@ namespace SG4SerialInterface
 				}
 				count++;
 			}
-			while ((myByte[0] != MemByte) && (count < 5));
+			while ((CheckSum[0] != EchoByte) && (count < 5));
 
 			// After 5 mismatched echoes the command counts as failed, even though the camera may
 			// still have acted on one of the copies.
-			if (myByte[0] != MemByte)
+			if (CheckSum[0] != EchoByte)
 				return false;
 
 			return true;
@@ -1468,7 +1467,7 @@ namespace SG4SerialInterface
 
 	//===========================================================================================================
 
-	class ReporgramBWParams
+	class ReprogramBWParams
 	{
 		public Stream fs;
 		public SerialPort mySP;
