@@ -143,7 +143,7 @@ namespace Tests
         {
             sc.TakeImage(100000, 0, 1);
             Thread.Sleep(300);
-            Assert.Equal(SG4SerialCommunication.ExposureStatus.Exposing, sc.ExposureState);
+            Assert.Equal(SG4SerialCommunication.ExposureStatus.ExposureInProgress, sc.ExposureState);
             Stopwatch sw = Stopwatch.StartNew();
             sc.AbortImage();
             Assert.True(sw.ElapsedMilliseconds < 2000);

@@ -178,17 +178,17 @@ namespace ASCOM.CALRIVIA
             get
             {
                 myLastError = "";
-                // Flushing has no ASCOM counterpart and is reported as cameraWaiting. Any status
+                // Unknown has no ASCOM counterpart and is reported as cameraWaiting. Any status
                 // not listed falls through to the DriverBase + 1 error.
                 SG4SerialInterface.SG4SerialCommunication.ExposureStatus status = SerialCommunication.ExposureState;
                 switch (status)
                 {
-                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.Idle: return CameraStates.cameraIdle;
-                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.Exposing: return CameraStates.cameraExposing;
-                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.Reading: return CameraStates.cameraReading;
-                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.Waiting: return CameraStates.cameraWaiting;
-                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.Flushing: return CameraStates.cameraWaiting;
-                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.Downloading: return CameraStates.cameraDownload;
+                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.NoStatus: return CameraStates.cameraIdle;
+                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.ExposureInProgress: return CameraStates.cameraExposing;
+                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.ReadoutInProgress: return CameraStates.cameraReading;
+                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.ExposureDone: return CameraStates.cameraWaiting;
+                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.Unknown: return CameraStates.cameraWaiting;
+                    case SG4SerialInterface.SG4SerialCommunication.ExposureStatus.DownloadingImage: return CameraStates.cameraDownload;
                 }
                 myLastError = "Camera status is unavailable.";
                 throw new ASCOM.DriverException(myLastError, ErrorCodes.DriverBase + 1);

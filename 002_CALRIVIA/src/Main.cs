@@ -204,20 +204,20 @@ namespace CALRIVIA
             {
                 switch (sc.ExposureState)
                 {
-                    case SG4SerialCommunication.ExposureStatus.Exposing:
+                    case SG4SerialCommunication.ExposureStatus.ExposureInProgress:
                         UpdateStatusText("Exposing CCD for " + String.Format("{0:F4}",
                                     ((Double)myBWParams.ExposureTime / 10000.0)) + " seconds.");
                         break;
 
-                    case SG4SerialCommunication.ExposureStatus.Reading:
+                    case SG4SerialCommunication.ExposureStatus.ReadoutInProgress:
                         UpdateStatusText("Reading out CCD...");
                         break;
 
-                    case SG4SerialCommunication.ExposureStatus.Exposed:
+                    case SG4SerialCommunication.ExposureStatus.ExposureDone:
                         UpdateStatusText("Exposure done, downloading image...");
                         break;
 
-                    case SG4SerialCommunication.ExposureStatus.Downloading:
+                    case SG4SerialCommunication.ExposureStatus.DownloadingImage:
                         UpdateStatusText("Downloading image...");
                         break;
                     default:
@@ -230,7 +230,7 @@ namespace CALRIVIA
 
 
                 System.Threading.Thread.Sleep(100);
-            } while ((sc.ExposureState != SG4SerialCommunication.ExposureStatus.Initialized)
+            } while ((sc.ExposureState != SG4SerialCommunication.ExposureStatus.NoStatus)
                   && (bw.CancellationPending != true));
         }
 

@@ -30,15 +30,7 @@ namespace SG4SerialInterface
 			ExposureDone = 2,
 			DownloadingImage = 3,
 			Unknown = 4,
-			NoStatus = 5,
-			Exposing = ExposureInProgress,
-			Reading = ReadoutInProgress,
-			Exposed = ExposureDone,
-			Waiting = ExposureDone,
-			Downloading = DownloadingImage,
-			Flushing = Unknown,
-			Idle = NoStatus,
-			Initialized = NoStatus
+			NoStatus = 5
 		};
 
 		//===========================================================================================================
