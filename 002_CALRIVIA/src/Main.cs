@@ -194,8 +194,6 @@ namespace CALRIVIA
 
         private void TakeImage(BackgroundWorker bw, SG4SerialCommunication sc, BWParams myBWParams)
         {
-            Properties.Settings refSettingsBW = new Properties.Settings();
-
             StartExposure(sc, myBWParams);
             // The bar is reset first so a new exposure does not show the last run's final value.
             bw.ReportProgress(0);
@@ -206,7 +204,7 @@ namespace CALRIVIA
                 {
                     case SG4SerialCommunication.ExposureStatus.ExposureInProgress:
                         UpdateStatusText("Exposing CCD for " + String.Format("{0:F4}",
-                                    ((Double)myBWParams.ExposureTime / 10000.0)) + " seconds.");
+                                    (myBWParams.ExposureTime / 10000.0)) + " seconds.");
                         break;
 
                     case SG4SerialCommunication.ExposureStatus.ReadoutInProgress:
@@ -260,7 +258,7 @@ namespace CALRIVIA
             {
                 // SubFramePos is in display coordinates from the mouse click and is passed through
                 // unchanged.
-                sc.SetSubFrame(myBWParams.SubFramePos.X - 0, myBWParams.SubFramePos.Y - 0, 120);
+                sc.SetSubFrame(myBWParams.SubFramePos.X, myBWParams.SubFramePos.Y, 120);
 
                 sc.TakeImage(myBWParams.ExposureTime, 255, 2);
                 return;
@@ -383,7 +381,6 @@ namespace CALRIVIA
             BlackPoint = UInt16.MaxValue;
             WhitePoint = UInt16.MinValue;
 
-            Properties.Settings refSettingsBW = new Properties.Settings();
             for (int y = 0; y < MaxY; y++)
             {
                 for (int x = 0; x < MaxX; x++)
@@ -431,12 +428,12 @@ namespace CALRIVIA
             int WhitePointThreshold;
             // The array holds indices 0..65534. Index 65535 is never touched, because saturated
             // pixels are filtered out before counting.
-            int[] Historgram = new int[UInt16.MaxValue]; // max 65535 different values
+            int[] Histogram = new int[UInt16.MaxValue]; // max 65535 different values
 
             // init the histogram values to 0
             for (i = 0; i < UInt16.MaxValue; i++)
             {
-                Historgram[i] = 0;
+                Histogram[i] = 0;
             }
 
             // sum up the non-zero, non-saturated pixels into the histogram
@@ -449,7 +446,7 @@ namespace CALRIVIA
                     // only the pixels that are kept.
                     if ((PixelData[x, y] > 0) && (PixelData[x, y] < UInt16.MaxValue))
                     {
-                        Historgram[PixelData[x, y]]++;
+                        Histogram[PixelData[x, y]]++;
                         PixelCount++;
                     }
                 }
@@ -463,7 +460,7 @@ namespace CALRIVIA
             BlackPointThreshold = (int)((PixelCount * 7.5) / 100);
             for (i = 1; i < UInt16.MaxValue; i++)
             {
-                Sum += Historgram[i];
+                Sum += Histogram[i];
                 if (Sum > BlackPointThreshold) break;
             }
             BlackPoint = (UInt16)i;
@@ -486,7 +483,7 @@ namespace CALRIVIA
             WhitePointThreshold = PixelCount / 1000;
             for (i = UInt16.MaxValue - 1; i > 0; i--)
             {
-                Sum += Historgram[i];
+                Sum += Histogram[i];
                 if (Sum > WhitePointThreshold) break;
             }
             WhitePoint = (UInt16)i;
@@ -508,23 +505,21 @@ namespace CALRIVIA
 
             int x, y;
 
-            int ScallingFactor;
+            int ScalingFactor;
 
-            // scalling factor 1 results in no scalling, 2 doubles, 4 quadruples...
+            // scaling factor 1 results in no scaling, 2 doubles, 4 quadruples...
             if (MaxX <= 160)
             {
-                ScallingFactor = 4;
+                ScalingFactor = 4;
             }
             else if (MaxX <= 320)
             {
-                ScallingFactor = 2;
+                ScalingFactor = 2;
             }
             else
             {
-                ScallingFactor = 1;
+                ScalingFactor = 1;
             }
-
-            Properties.Settings refSettingsBW = new Properties.Settings();
 
             // make sure the range is never zero
             if (WhitePoint == BlackPoint)
@@ -564,7 +559,7 @@ namespace CALRIVIA
 
             // The resized copy is what gets displayed and saved as JPG, so the JPG is at display
             // scale.
-            Bitmap ResizedBitmap = new Bitmap(NewBitmap, new Size(NewBitmap.Width * ScallingFactor, NewBitmap.Height * ScallingFactor));
+            Bitmap ResizedBitmap = new Bitmap(NewBitmap, new Size(NewBitmap.Width * ScalingFactor, NewBitmap.Height * ScalingFactor));
 
             UpdatePictureBox(ResizedBitmap);
 
