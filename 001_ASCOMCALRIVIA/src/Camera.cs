@@ -139,7 +139,7 @@ namespace ASCOM.CALRIVIA
                     throw new ASCOM.DriverException(myLastError, ErrorCodes.DriverBase);
                 }
                 myLastError = "";
-                myBinX = (byte)value;
+                myBinX = value;
                 return;
             }
         }
@@ -159,7 +159,7 @@ namespace ASCOM.CALRIVIA
                     throw new ASCOM.DriverException(myLastError, ErrorCodes.DriverBase);
                 }
                 myLastError = "";
-                myBinY = (byte)value;
+                myBinY = value;
                 return;
             }
         }
@@ -683,7 +683,7 @@ namespace ASCOM.CALRIVIA
             }
             myLastError = "";
 
-            int CamTimeInCentisec = (int)(Duration * 10000);
+            int CamTimeInTenthMillisec = (int)(Duration * 10000);
 
             byte LightFlag;
             if (Light == true) LightFlag = 0x01;
@@ -701,9 +701,8 @@ namespace ASCOM.CALRIVIA
             }
             else if ((myNumX < 128) && (myNumY < 128))
             {
-                byte W = 0xFF;
                 int X, Y;
-                CamMode = W;
+                CamMode = 0xFF;
                 if (myNumX > myNumY)
                 {
                     // The window is sent as its centre and side, ahead of TakeImage. Example:
@@ -729,7 +728,7 @@ namespace ASCOM.CALRIVIA
             myLastExposureStartTime = DateTime.Now;
             ImageTaken = true;
 
-            SerialCommunication.TakeImage(CamTimeInCentisec, CamMode, LightFlag);
+            SerialCommunication.TakeImage(CamTimeInTenthMillisec, CamMode, LightFlag);
 
             // The geometry is frozen here for ImageArray, which reads these copies rather than the
             // live NumX, NumY, StartX and StartY.
