@@ -1,5 +1,5 @@
 // Stand-in, not the ASCOM Platform: the few Platform types that the SG-4 camera driver
-// (001_ASCOMCALRIVIA) uses, so that it builds and runs where the Platform (Windows, COM, the
+// (ASCOM.CALRIVIA) uses, so that it builds and runs where the Platform (Windows, COM, the
 // Chooser) is not installed. Profile keeps its values in the registry as the Platform does; under
 // Mono that is Mono's own registry store.
 using System;
